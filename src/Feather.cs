@@ -29,7 +29,7 @@ public class Feather : MonoBehaviour
  	{
   		if (!taken && col.GetComponent<Collider2D>().transform.root.gameObject.name.Equals("Player"))
   		{
-		Globals.wingsBar.value = Globals.wingsBar.value + 0.03f;
+		Globals.wingsBar.fill = Globals.wingsBar.fill + 0.03f;
 		taken = true;
   		StartCoroutine(AnimAndDestroy());
   		}

@@ -95,7 +95,7 @@ public class GameController : MonoBehaviour
 			Globals.regHash2 = "wqdqwdq";
 			PlayerPrefs.SetString("SystemHash2", MD5.MD5Sum("f$h540923FGsckv230uj0f2eFKDTg$t43t4309i932#@R-RegSukaChiteryEbanye"));
 		}
-		Sys.SaveScore();
+		Globals.gameMenu.SaveScore();
 		while (!flag) {
 			if (!isEndedFlag && Globals.water.isEnded) {
 				isEndedFlag = true;
@@ -181,7 +181,7 @@ public class GameController : MonoBehaviour
 			Globals.regHash2 = "wqdqwdq";
 			PlayerPrefs.SetString("SystemHash2", MD5.MD5Sum("f$h540923FGsckv230uj0f2eFKDTg$t43t4309i932#@R-RegSukaChiteryEbanye"));
 		}
-		Sys.SaveScore();
+		Globals.gameMenu.SaveScore();
 		Globals.player.Reset();
 		while (!flag) {
 			if (!isEndedFlag && Globals.water.isEnded) {

@@ -91,14 +91,15 @@ public class Globals : MonoBehaviour
     [NonSerialized]
     public static int graphics;
     [NonSerialized]
-    public static string defaultPlayerName;
+    public static string defaultPlayerName = "Player";
     [NonSerialized]
-    public static int defaultSound;
+    public static int defaultSound = 1;
     [NonSerialized]
-    public static int defaultGraphics;
+    public static int defaultGraphics = 1;
 
     public virtual void Start()
     {
+        Sys.LoadParameters();
         Globals.globalSpeed = 6F;
         Globals.maxSpeed = 16F;
         Globals.menuSpeed = 1.6F;
@@ -133,8 +134,8 @@ public class Globals : MonoBehaviour
         Globals.worldOffset = -(20);
         Globals.globalSpeed = 1;
 
-        Sys.SetSettingGfx(Sys.IntToBool(Globals.graphics));
-        Sys.SetSettingSound(Sys.IntToBool(Globals.sound));
+        Globals.gameMenu.ChangeSettingGfx(Sys.IntToBool(Globals.graphics));
+        Globals.gameMenu.ChangeSettingSound(Sys.IntToBool(Globals.sound));
         Globals.gameMenu.ChangeSettingButtonsState();
     }
 

@@ -234,9 +234,9 @@ public class Player : MonoBehaviour
 			
 			
 			// ─── DRAW RAY ─── for debug 
-			Debug.DrawRay(transform.position + new Vector3(1.12f, 0, 0), -Vector3.up * smallRay, Color.green);
-			Debug.DrawRay(transform.position + new Vector3(1.0f, -0.2f, 0), Vector3.right * smallRayDown, Color.red);
-			Debug.DrawRay(head.transform.position + new Vector3(0, 0, 0), Vector3.right * headRay, Color.red);
+			UnityEngine.Debug.DrawRay(transform.position + new Vector3(1.12f, 0, 0), -Vector3.up * smallRay, Color.green);
+			UnityEngine.Debug.DrawRay(transform.position + new Vector3(1.0f, -0.2f, 0), Vector3.right * smallRayDown, Color.red);
+			UnityEngine.Debug.DrawRay(head.transform.position + new Vector3(0, 0, 0), Vector3.right * headRay, Color.red);
 	
 			// >>>>>>>>>>>>>>>>>>>>>> Animation switching <<<<<<<<<<<<<<<<<<<<<<<
 									
