@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             for (; type != null && type != typeof(object); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) yield return f;
+                    if (!f.IsDefined(typeof(NonSerializedAttribute))) yield return f;
         }
 
         internal static bool IsPlainSerializable(Type t) =>

@@ -94,7 +94,7 @@ namespace UnityEngine
 
         /// <summary>Smooth noise in [0, 1]: a sum of waves, not Perlin's gradients.</summary>
         public static float PerlinNoise(float x, float y) =>
-            Clamp01(0.5f + 0.3f * Sin(x * 1.7f + y * 2.3f) + 0.2f * Sin(x * 3.1f - y * 1.3f + 1.3f));
+            Clamp01(0.5f + 0.3f * Sin(x * 1.7f + y * 2.3f) + 0.2f * Sin(x * 3.1f - y * 1.3f));
     }
 
     public static class Random
