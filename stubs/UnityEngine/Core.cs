@@ -125,6 +125,8 @@ namespace UnityEngine
 
         internal bool inScene => !destroyed && !transform.root.gameObject.isPrefab;
 
+        internal bool doomed => destroyPending || (transform.parent != null && transform.parent.gameObject.doomed);
+
         public void SetActive(bool value) => activeSelf = value;
 
         public Component AddComponent(Type type) => AddComponent(type, true);

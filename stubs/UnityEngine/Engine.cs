@@ -31,9 +31,10 @@ namespace UnityEngine
         internal static int frame;
         internal static bool quit;
 
-        /// <summary>Empties the scene and starts time, input and PlayerPrefs over, as a new launch does.</summary>
+        /// <summary>Unloads the scene and starts time, input and PlayerPrefs over, as a new launch does.</summary>
         public static void Reset()
         {
+            foreach (Object o in objects.Concat<Object>(components)) o.destroyed = true;
             objects.Clear();
             components.Clear();
             pendingDestroys.Clear();

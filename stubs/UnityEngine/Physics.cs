@@ -88,7 +88,8 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider2D, Collider2D)> overlaps = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<BoxCollider2D> Boxes() => Engine.Live<BoxCollider2D>().Where(b => b.enabled).ToList();
+        /// <summary>What Destroy was called on is gone before the next physics step, as in Unity.</summary>
+        static List<BoxCollider2D> Boxes() => Engine.Live<BoxCollider2D>().Where(b => b.enabled && !b.destroyPending && !b.gameObject.doomed).ToList();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
