@@ -308,12 +308,17 @@ public static class Scene
         Transform canvas = UI("Canvas", null).transform;
         With<Canvas>(canvas.gameObject);
 
+        // The player's name, shown on the menu screens and while it is typed; a tap opens the keyboard.
+        menu.scoresPlayerNameLabel = Label("PlayerName", canvas);
+        With<ContentSizeFitter>(menu.scoresPlayerNameLabel.gameObject);
+        With<NameLabelUpdater>(menu.scoresPlayerNameLabel.gameObject);
+        With<Button>(menu.scoresPlayerNameLabel.gameObject).onClick.AddListener(() => { menu.keyboardPanel.SetActive(true); menu.KeyboardShow(); });
+
         // Main screen.
         Transform main = Panel("MainScreen", canvas, true).transform;
         menu.mainScreen = main.gameObject;
         scores.bestScore = Label("Best", main);
         scores.lastScore = Label("Last", main);
-        NameLabel("Name", main);
         Transform settings = Panel("Settings", canvas, true).transform;
         menu.settingsPanel = settings.gameObject;
         Button("Play", main, () => { controller.StartGameUI(); menu.MainScreenHide(); menu.SetMenuState(-100); });
@@ -337,8 +342,6 @@ public static class Scene
         With<Image>(UI("Line", stripes).gameObject);
         With<Duplicator>(stripes.GetChild(0).gameObject);
         With<ScoreLabelUpdater>(Label("Best", scoresScreen).gameObject);
-        menu.scoresPlayerNameLabel = NameLabel("Name", scoresScreen);
-        With<Button>(menu.scoresPlayerNameLabel.gameObject).onClick.AddListener(() => { menu.keyboardPanel.SetActive(true); menu.KeyboardShow(); });
         Button("Back", scoresScreen, () => { menu.mainScreen.SetActive(true); menu.ScoresHide(); menu.MainScreenShow(); });
         Button("Today", scoresScreen, () => menu.GetScoresDataUI("today"));
         Button("Month", scoresScreen, () => menu.GetScoresDataUI("month"));
@@ -409,14 +412,6 @@ public static class Scene
         Label("Question", menu.exitMainMenu.transform, "Exit to the menu?");
         Button("Yes", menu.exitMainMenu.transform, () => { menu.ExitMainMenuHide(); controller.EndGameUI(); });
         Button("No", menu.exitMainMenu.transform, () => { menu.ExitMainMenuHide(); menu.IngameMenuShow(); });
-    }
-
-    static Text NameLabel(string name, Transform parent)
-    {
-        Text label = Label(name, parent);
-        With<ContentSizeFitter>(label.gameObject);
-        With<NameLabelUpdater>(label.gameObject);
-        return label;
     }
 
     static void Swap(GameObject hide, GameObject show)

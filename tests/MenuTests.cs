@@ -15,7 +15,7 @@ public class MenuTests
         Assert.True(Globals.transitPlane.enabled);
         Assert.True(Launch.Shows("Canvas/MainScreen/Best: 1 234 567"));
         Assert.True(Launch.Shows("Canvas/MainScreen/Last: 0"));
-        Assert.True(Launch.Shows("Canvas/MainScreen/Name: Bob"));
+        Assert.True(Launch.Shows("Canvas/PlayerName: Bob"));
         Assert.Equal(0f, AudioListener.volume);
         Assert.True(Launch.Find("Main Camera/ScreenSmoke").activeSelf);
         Vector2 mid = Globals.backgroundMid.GetComponent<Renderer>().material.mainTextureOffset;
