@@ -74,9 +74,7 @@ public static class Scene
 
     static Button Button(string name, Transform parent, UnityAction onClick, bool active = true)
     {
-        GameObject go = UI(name, parent, active);
-        With<Image>(go);
-        var button = With<Button>(go);
+        var button = With<Button>(UI(name, parent, active));
         button.onClick.AddListener(onClick);
         return button;
     }
@@ -103,7 +101,6 @@ public static class Scene
         platform.length = length;
         platform.type = type;
         Body(go, true);
-        Sprite(go);
         Box(go, type == 2 ? 10 : length, sky ? 1 : 2, (type == 2 ? 10 : length) / 2, sky ? -0.5f : -1);
         if (type == 2)
         {
@@ -117,16 +114,12 @@ public static class Scene
         return go;
     }
 
-    static GameObject Decoration(string name, int sprites = 0)
+    static GameObject Splash(string name)
     {
         GameObject go = Prefab(name);
         Sprite(go);
-        if (sprites > 0)
-        {
-            var anim = With<AnimateAndDestroy>(go);
-            anim.sprites = Sprites(sprites);
-            Audio(go, 0.4f);
-        }
+        With<AnimateAndDestroy>(go).sprites = Sprites(8);
+        Audio(go, 0.4f);
         return go;
     }
 
@@ -207,11 +200,8 @@ public static class Scene
         data.quality.screenGrad_Bottom = Make("GradBottom", camera.transform, 0, -4);
         data.quality.waterGrad1 = Make("WaterGrad1", null, 0, -4);
         data.quality.waterGrad2 = Make("WaterGrad2", null, 0, -5);
-        foreach (GameObject grad in new[] { data.quality.waterGrad1, data.quality.waterGrad2 })
-        {
-            Sprite(grad);
-            With<FollowToCameraX>(grad);
-        }
+        With<FollowToCameraX>(data.quality.waterGrad1);
+        With<FollowToCameraX>(data.quality.waterGrad2);
 
         Make("EventSystem");
         Make("PlatformContainer");
@@ -246,12 +236,11 @@ public static class Scene
             GameObject part = Make(field.Name, data.ragdoll.transform, 0, 0, RagdollLayer);
             Body(part, false);
             Box(part, 0.3f, 0.5f, 0, 0);
-            Sprite(part);
             if (new[] { "shoulderL", "shoulderR", "thighL", "thighR", "head" }.Contains(field.Name)) With<HingeJoint2D>(part);
             field.SetValue(ragdoll, part);
         }
-        data.waterSplash = Decoration("WaterSplash", 8);
-        data.bloodSplash = Decoration("BloodSplash", 8);
+        data.waterSplash = Splash("WaterSplash");
+        data.bloodSplash = Splash("BloodSplash");
 
         data.mainMenuObjects = Prefab("MainMenuObjects");
         var menuObjects = With<MainMenuObjects>(data.mainMenuObjects);
@@ -260,28 +249,27 @@ public static class Scene
             GameObject segment = Make("Segment" + i, data.mainMenuObjects.transform, i * 8, 0, GroundLayer);
             With<PlateSegment>(segment).length = 8;
             Body(segment, true);
-            Sprite(segment);
             Box(segment, 8, 2, 4, -1);
             menuObjects.lastSegment = segment;
         }
 
         data.plateSegment = Platform("PlateSegment", 8, 0);
-        data.plateSegmentBorderL = Prefabs(4, i => Decoration("BorderL" + i));
+        data.plateSegmentBorderL = Prefabs(4, i => Prefab("BorderL" + i));
         data.platformSmall = Prefabs(4, i => Platform("PlatformSmall" + i, 8, 0));
         data.platformLarge = Prefabs(4, i => Platform("PlatformLarge" + i, 16, 1));
         data.platformCracked = Prefabs(4, i => Platform("PlatformCracked" + i, 16, 2));
         data.platformSky = Prefabs(4, i => Platform("PlatformSky" + i, 8, 3, true));
-        data.grassLine = Prefabs(2, i => Decoration("GrassLine" + i));
-        data.grassBundle = Prefabs(3, i => Decoration("GrassBundle" + i));
-        data.grassBundleSideL = Decoration("GrassBundleSideL");
+        data.grassLine = Prefabs(2, i => Prefab("GrassLine" + i));
+        data.grassBundle = Prefabs(3, i => Prefab("GrassBundle" + i));
+        data.grassBundleSideL = Prefab("GrassBundleSideL");
 
-        data.stone = Decoration("Stone");
+        data.stone = Prefab("Stone");
         data.stone.layer = GroundLayer;
         Box(data.stone, 1, 1, 0, 0.5f);
-        data.thorns = Decoration("Thorns");
+        data.thorns = Prefab("Thorns");
         With<Thorns>(data.thorns);
         Box(data.thorns, 1.5f, 0.8f, 0, 0.4f, true);
-        data.saw = Decoration("Saw");
+        data.saw = Prefab("Saw");
         With<Saw>(data.saw);
         Box(data.saw, 1.5f, 1.5f, 0, 0.75f, true);
 
@@ -299,8 +287,6 @@ public static class Scene
         data.jump = new AudioClip { length = 0.3f };
         data.stoneImpact = new AudioClip { length = 0.5f };
         data.waterBubbles = new AudioClip { length = 1f };
-        data.keyDown = new AudioClip { length = 0.1f };
-        data.keyUp = new AudioClip { length = 0.1f };
     }
 
     static void BuildCanvas(GameMenu menu, GameController controller, MainScreenScores scores)
@@ -370,7 +356,7 @@ public static class Scene
         menu.uploadConfirmWindow = Panel("UploadConfirm", canvas, true, false);
         Transform window = UI("Window", menu.uploadConfirmWindow.transform).transform;
         Label("Message", window);
-        With<Image>(UI("Spinner", window).gameObject);
+        UI("Spinner", window);
         Button("OK", window, menu.UploadConfirmHide);
 
         // Name confirm panel and the on-screen keyboard.

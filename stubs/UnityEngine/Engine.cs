@@ -107,7 +107,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name, with no argument or one, on a component, as Unity's messages do.</summary>
-        public static void Send(Component target, string method, object arg = null)
+        internal static void Send(Component target, string method, object arg = null)
         {
             var key = (target.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo m))
