@@ -140,8 +140,9 @@ public static class Scene
         // Player: runs at x -4.5, kinematic until a game starts.
         GameObject player = Make("Player", null, -3.75f, 0.3798665f, PlayerLayer);
         var playerScript = With<Player>(player);
-        Body(player, true).mass = 7.5f;
-        player.GetComponent<Rigidbody2D>().gravityScale = 3;
+        Rigidbody2D body = Body(player, true);
+        body.mass = 7.5f;
+        body.gravityScale = 3;
         With<Animator>(player);
         Audio(player, 0.3f);
         Box(player, 1, 1.8f, 0, 0.3f);
@@ -176,8 +177,7 @@ public static class Scene
         var env = With<EnvController>(camera);
         GameObject smoke = Make("ScreenSmoke", camera.transform, 0, 0);
         Sprite(smoke);
-        var smokeScroll = With<ScrollBackground>(smoke);
-        smokeScroll.speedFactor = 0.05f;
+        With<ScrollBackground>(smoke).speedFactor = 0.05f;
         GameObject transition = Make("TransitionPlane", camera.transform);
         Sprite(transition).color = new Color(0, 0, 0, 1);
         GameObject environment = Make("Environment", camera.transform);
@@ -196,8 +196,6 @@ public static class Scene
         data.quality.screenSmoke = smoke;
         data.quality.layer1Env = env.layer1.gameObject;
         data.quality.layer2Env = env.layer2.gameObject;
-        data.quality.screenGrad_Top = Make("GradTop", camera.transform, 0, 4);
-        data.quality.screenGrad_Bottom = Make("GradBottom", camera.transform, 0, -4);
         data.quality.waterGrad1 = Make("WaterGrad1", null, 0, -4);
         data.quality.waterGrad2 = Make("WaterGrad2", null, 0, -5);
         With<FollowToCameraX>(data.quality.waterGrad1);

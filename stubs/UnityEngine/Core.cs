@@ -225,7 +225,7 @@ namespace UnityEngine
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 localEulerAngles { get => localEuler; set => localEuler = value; }
 
-        Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+        internal Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
         public Vector3 position
         {
@@ -270,8 +270,8 @@ namespace UnityEngine
         {
             CopyLocal(old);
             foreach (Transform child in old.children.ToList()) child.SetParent(this, false);
-            if (old.parentT != null) SetParent(old.parentT, false);
-            old.SetParent(null, false);
+            parentT = old.parentT;
+            if (parentT != null) parentT.children[parentT.children.IndexOf(old)] = this;
         }
 
         public Transform root => parentT == null ? this : parentT.root;

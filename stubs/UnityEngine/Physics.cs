@@ -52,8 +52,7 @@ namespace UnityEngine
 
         internal (Vector2 min, Vector2 max) Bounds()
         {
-            Vector3 s = transform.localScale, p = transform.position;
-            for (Transform t = transform.parent; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale);
+            Vector3 s = transform.lossyScale, p = transform.position;
             var center = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
             var half = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
             return (center - half, center + half);
