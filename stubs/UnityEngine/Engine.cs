@@ -218,17 +218,18 @@ namespace UnityEngine
             {
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0) continue;
-                float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0;
+                float seconds = 0;
+                bool timed = words.Length < 3 || float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
                 string said = null;
                 switch (words[0])
                 {
-                    case "wait" when words.Length > 1:
-                        Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
+                        Wait(seconds);
                         break;
-                    case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
+                    case "key" when words.Length > 1 && timed && Enum.TryParse(words[1], out KeyCode key):
                         Key(key, seconds);
                         break;
-                    case "click" when words.Length > 1:
+                    case "click" when words.Length > 1 && timed:
                         said = Click(words[1], seconds);
                         break;
                     case "look":
