@@ -211,7 +211,6 @@ namespace UnityEngine
             File.WriteAllLines(Path, values.Select(p => p.Key + "\t" + p.Value));
         }
 
-        public static bool HasKey(string key) => Values().ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
