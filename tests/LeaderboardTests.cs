@@ -49,6 +49,9 @@ public class LeaderboardTests : IDisposable
         Engine.Wait(0.1f);
     }
 
+    /// <summary>The button's onClick with no frame after it, so what shows before the server answers can be read.</summary>
+    static void Press(string path) => Launch.Find(path).GetComponent<Button>().onClick.Invoke();
+
     static string Info => Launch.Find("Canvas/ScoresScreen/Scroll/Info").GetComponent<Text>().text;
 
     [Fact]
@@ -61,7 +64,7 @@ public class LeaderboardTests : IDisposable
         Launch.Click("Canvas/MainScreen/Scores");
         foreach (string tab in new[] { "Today", "Month", "AllTime" })
         {
-            Launch.Click("Canvas/ScoresScreen/" + tab);
+            Press("Canvas/ScoresScreen/" + tab);
             Assert.Equal(Lang.strLoading, Info);
             Assert.DoesNotContain("Row0/Score", Engine.Look());
             Engine.Wait(0.1f);
@@ -111,7 +114,7 @@ public class LeaderboardTests : IDisposable
         var alphas = Enumerable.Range(0, 50).Select(_ => { Engine.Frame(); return caret.color.a; }).Distinct().OrderBy(a => a);
         Assert.Equal(new[] { 0f, 0.6f }, alphas);
 
-        Launch.Click("Canvas/NameConfirm/OK");
+        Press("Canvas/NameConfirm/OK");
         Assert.Equal(Lang.strUploading, Launch.Find("Canvas/UploadConfirm/Window/Message").GetComponent<Text>().text);
         Engine.Wait(0.5f);
         Assert.True(Launch.Shows("Canvas/UploadConfirm/Window/Message: " + Lang.strUploadComplete));

@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop, written for running the game's scripts without Unity: one frame
 // at a time (Start, Update, coroutines, physics, LateUpdate, OnGUI, destroys), with the console that
-// a person plays through (wait, key, click, look). No rendering: `look` prints the drawn UI texts.
+// a person plays through (wait, key, click, look). No rendering: `look` prints the drawn UI and what
+// the camera sees.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -177,22 +178,42 @@ namespace UnityEngine
             Wait(seconds);
             foreach (IPointerUpHandler h in go.components.OfType<IPointerUpHandler>().ToList()) h.OnPointerUp(data);
             var button = go.GetComponent<UI.Button>();
-            if (button == null) return null;
-            if (!button.interactable) return "not interactable: " + path;
-            button.onClick.Invoke();
-            return null;
+            string said = button && !button.interactable ? "not interactable: " + path : null;
+            if (button && button.interactable) button.onClick.Invoke();
+            Wait(0);
+            return said;
         }
 
-        /// <summary>What the screen shows: each drawn UI text, GUIText and button, the camera and the moving bodies.</summary>
+        /// <summary>What the screen shows: each drawn UI text, GUIText, button and image, the camera, the moving
+        /// bodies and what lies in the camera's view.</summary>
         public static string Look()
         {
             var sb = new StringBuilder();
             foreach (GameObject go in objects.Where(o => o.inScene && o.transform.parent == null).ToList()) Look(go.transform, "", sb);
-            if (Camera.main) sb.AppendLine("camera at " + Show(Camera.main.transform.position));
+            if (!Camera.main) return sb.ToString();
+            Vector3 eye = Camera.main.transform.position;
+            sb.AppendLine("camera at " + Show(eye));
             foreach (Rigidbody2D rb in Live<Rigidbody2D>())
                 if (!rb.isKinematic && rb.transform.parent == null) sb.AppendLine(rb.name + " at " + Show(rb.transform.position));
+            // Unity's default orthographic view: 10 units high at 16:9.
+            const float halfHeight = 5, halfWidth = halfHeight * 16 / 9;
+            foreach (GameObject go in objects.Where(o => o.inScene && o.activeInHierarchy).ToList())
+            {
+                BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+                SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+                if (!box && !sprite) continue;
+                Vector3 p = go.transform.position;
+                var (min, max) = box ? box.Bounds() : (new Vector2(p.x, p.y), new Vector2(p.x, p.y));
+                if (max.x < eye.x - halfWidth || min.x > eye.x + halfWidth || max.y < eye.y - halfHeight || min.y > eye.y + halfHeight) continue;
+                var line = new StringBuilder(PathOf(go.transform) + " at " + Show(p));
+                if (box) line.Append(string.Format(CultureInfo.InvariantCulture, " box x {0:0.00}..{1:0.00} y {2:0.00}..{3:0.00}", min.x, max.x, min.y, max.y));
+                if (sprite && sprite.color.a < 1) line.Append(string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", sprite.color.a));
+                sb.AppendLine(line.ToString());
+            }
             return sb.ToString();
         }
+
+        static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 
         static void Look(Transform t, string path, StringBuilder sb)
         {
@@ -204,6 +225,9 @@ namespace UnityEngine
             if (!string.IsNullOrEmpty(text)) sb.AppendLine(path + ": " + text);
             var button = go.GetComponent<UI.Button>();
             if (button) sb.AppendLine(path + ": [button" + (button.interactable ? "]" : ", disabled]"));
+            var image = go.GetComponent<UI.Image>();
+            if (image) sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: [image, right {1:0.00}, colour {2:0.00} {3:0.00} {4:0.00} {5:0.00}]",
+                path, (t as RectTransform)?.offsetMax.x ?? 0, image.color.r, image.color.g, image.color.b, image.color.a));
             foreach (Transform child in t.children.ToList()) Look(child, path, sb);
         }
 

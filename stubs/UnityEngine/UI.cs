@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events), written for
-// running the game's scripts without Unity. Nothing is drawn; the console's `look` prints the texts.
+// running the game's scripts without Unity. Nothing is drawn; the console's `look` prints the texts and images.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
