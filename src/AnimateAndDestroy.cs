@@ -16,7 +16,7 @@ public class AnimateAndDestroy : MonoBehaviour {
 	}
 
 	if (GetComponent<AudioSource>()) { if (spriteNum > sprites.Length - 2 && !GetComponent<AudioSource>().isPlaying) Destroy(gameObject); }
-	else if (spriteNum > sprites.Length - 2) Destroy(gameObject);
+	else if (spriteNum > sprites.Length - 1) Destroy(gameObject);
 
 	}
 

@@ -396,6 +396,7 @@ public class GameMenu : MonoBehaviour {
 
         if(!string.IsNullOrEmpty(hs_get.error)) {
             LeaderboardInfo(Lang.strConnectionFiled, 1);
+            leaderboardState = 0;
         } else {
                          
                          data = hs_get.text;
@@ -431,6 +432,7 @@ public class GameMenu : MonoBehaviour {
 
                          } else {
                             LeaderboardInfo(Lang.strConnectionFiled, 1);
+                            leaderboardState = 0;
                          }
                      
         }

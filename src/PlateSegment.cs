@@ -15,7 +15,7 @@ public class PlateSegment : MonoBehaviour
     {
         if (!Globals.gameOver)
         {
-            float speed = -Globals.globalSpeed * (60 * Time.deltaTime);
+            float speed = -Globals.globalSpeed;
             Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
             velocity.x = speed;
             GetComponent<Rigidbody2D>().velocity = velocity;

@@ -235,7 +235,7 @@ public class PlatformGenerator : MonoBehaviour {
 			if (((i != 0) && (previous != lineType))){
 				GameObject bundle;
 				if ((type == 2)){
-					if ((((i * 2) + 2) > platform.cracked.fragment.position.x) || (((i * 2) - 2) < platform.cracked.fragment.position.x)){
+					if ((((i * 2) + 2) > platform.cracked.fragment.localPosition.x) && (((i * 2) - 2) < platform.cracked.fragment.localPosition.x)){
 						previous = (int)3;
 						grassBundleLength = Globals.data.grassBundle.Length - 1;
 					}

@@ -1,6 +1,6 @@
 /*
  * Turns a held press into repeated "backspace" symbols sent to the assigned `Keyboard`. The
- * pointer handlers set one static flag, and Update reads it each frame to time the repeats.
+ * pointer handlers set this tracker's flag, and Update reads it each frame to time the repeats.
  */
 using System;
 using System.Runtime.CompilerServices;
@@ -15,10 +15,10 @@ using UnityScript.Lang;
 public class PointerDownTracker : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     /// <summary>
-    /// Static, so a press or release on any tracker sets it for all of them.
+    /// Set by a press or release on this tracker alone.
     /// </summary>
     [NonSerialized]
-    public static bool pointerDown;
+    public bool pointerDown;
 
     public bool isPressed;
 
@@ -32,11 +32,11 @@ public class PointerDownTracker : MonoBehaviour, IPointerDownHandler, IPointerUp
     }
 
     public virtual void OnPointerDown(PointerEventData eventData) {
-        PointerDownTracker.pointerDown = true;
+        this.pointerDown = true;
     }
 
     public virtual void OnPointerUp(PointerEventData eventData) {
-        PointerDownTracker.pointerDown = false;
+        this.pointerDown = false;
     }
 
     public virtual void Start()
@@ -50,7 +50,7 @@ public class PointerDownTracker : MonoBehaviour, IPointerDownHandler, IPointerUp
     /// </summary>
     public virtual void Update()
     {
-        this.isPressed = PointerDownTracker.pointerDown;
+        this.isPressed = this.pointerDown;
         bool flag2 = this.isPressed;
         if (flag2)
         {

@@ -75,6 +75,11 @@ public class GameplayTests
         Assert.True(cracked.cracked.done);
         Assert.True(cracked.cracked.fragment.localPosition.y < -3);
         Assert.True(cracked.cracked.fragment.childCount > 0);
+
+        Launch.Start();
+        Time.captureFramerate = 30;
+        Launch.Play();
+        Assert.Equal(-Globals.globalSpeed, Launch.Find("Segment3").GetComponent<Rigidbody2D>().velocity.x);
     }
 
     [Fact]

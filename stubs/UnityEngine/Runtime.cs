@@ -19,18 +19,22 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1f;
+        /// <summary>Frames a second; 0 keeps the 60 a second.</summary>
+        public static int captureFramerate;
 
         internal static void Reset()
         {
             time = deltaTime = realtimeSinceStartup = 0;
             timeScale = 1f;
+            captureFramerate = 0;
         }
 
         internal static void Advance()
         {
-            deltaTime = frameTime * timeScale;
+            float frame = captureFramerate > 0 ? 1f / captureFramerate : frameTime;
+            deltaTime = frame * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += frameTime;
+            realtimeSinceStartup += frame;
         }
     }
 
