@@ -150,7 +150,7 @@ namespace UnityEngine
             r.resumeFrame = frame + 1;
         }
 
-        static int Frames(float seconds) => Math.Max(1, (int) Math.Round(seconds * (Time.captureFramerate > 0 ? Time.captureFramerate : 60)));
+        static int Frames(float seconds) => Math.Max(1, (int) Math.Round(seconds * Time.frameRate));
 
         /// <summary>Runs frames for the given seconds of unscaled game time, or until Application.Quit.</summary>
         public static void Wait(float seconds)

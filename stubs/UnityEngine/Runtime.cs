@@ -14,13 +14,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        const float frameTime = 1f / 60f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1f;
         /// <summary>Frames a second; 0 keeps the 60 a second.</summary>
         public static int captureFramerate;
+        internal static int frameRate => captureFramerate > 0 ? captureFramerate : 60;
 
         internal static void Reset()
         {
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         internal static void Advance()
         {
-            float frame = captureFramerate > 0 ? 1f / captureFramerate : frameTime;
+            float frame = 1f / frameRate;
             deltaTime = frame * timeScale;
             time += deltaTime;
             realtimeSinceStartup += frame;
