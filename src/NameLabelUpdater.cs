@@ -20,8 +20,8 @@ public class NameLabelUpdater : MonoBehaviour
 
     public virtual void Start()
     {
-        this.txt = (UnityEngine.UI.Text) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.UI.Text));
-        this.fitter = (UnityEngine.UI.ContentSizeFitter) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.UI.ContentSizeFitter));
+        this.txt = this.GetComponent<UnityEngine.UI.Text>();
+        this.fitter = this.GetComponent<UnityEngine.UI.ContentSizeFitter>();
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ public class NameLabelUpdater : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (!Globals.playerNameChange.Equals((object) this.labelName))
+        if (!Globals.playerNameChange.Equals(this.labelName))
         {
             this.txt.text = Globals.playerNameChange;
             this.labelName = Globals.playerNameChange;

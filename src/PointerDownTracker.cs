@@ -51,17 +51,15 @@ public class PointerDownTracker : MonoBehaviour, IPointerDownHandler, IPointerUp
     public virtual void Update()
     {
         this.isPressed = this.pointerDown;
-        bool flag2 = this.isPressed;
-        if (flag2)
+        if (this.isPressed)
         {
-            bool flag = !this.isPressedFlag;
-            if (flag)
+            if (!this.isPressedFlag)
             {
                 this.isPressedFlag = true;
                 this.keyboard.PrintSymbol("backspace");
                 this.callTimer = Time.time + 0.5f;
             }
-            if (!(Time.time <= this.callTimer))
+            if (Time.time > this.callTimer)
             {
                 this.keyboard.PrintSymbol("backspace");
                 this.callTimer = Time.time + 0.05f;

@@ -25,7 +25,7 @@ public class ScoreLabelUpdater : MonoBehaviour
     {
         if (this.labelScore != Globals.bestScore)
         {
-            ((UnityEngine.UI.Text) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.UI.Text))).text = Sys.NormalizeTextScore(Globals.bestScore.ToString());
+            this.GetComponent<UnityEngine.UI.Text>().text = Sys.NormalizeTextScore(Globals.bestScore.ToString());
             this.labelScore = Globals.bestScore;
         }
     }

@@ -27,6 +27,6 @@ public class ScreenUpdater : MonoBehaviour
 
     public virtual void DisableSelf()
     {
-        ((UnityEngine.Component) this).gameObject.SetActive(false);
+        this.gameObject.SetActive(false);
     }
 }

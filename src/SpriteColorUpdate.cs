@@ -20,7 +20,7 @@ public class SpriteColorUpdate : MonoBehaviour
 
     public virtual void Start()
     {
-        this.sr = (UnityEngine.SpriteRenderer) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.SpriteRenderer));
+        this.sr = this.GetComponent<UnityEngine.SpriteRenderer>();
         this.ChangeColor();
         this.oldGfx = Globals.graphics;
     }
@@ -37,9 +37,9 @@ public class SpriteColorUpdate : MonoBehaviour
     public virtual void ChangeColor()
     {
         if (Globals.graphics == 0)
-            this.sr.color = (UnityEngine.Color32) new UnityEngine.Color32((byte) 25, (byte) 25, (byte) 25, (byte) 255);
+            this.sr.color = new UnityEngine.Color32(25, 25, 25, 255);
         else
-            this.sr.color = (UnityEngine.Color32) new UnityEngine.Color32((byte) 0, (byte) 0, (byte) 0, (byte) 255);
+            this.sr.color = new UnityEngine.Color32(0, 0, 0, 255);
     }
 
     /// <summary>

@@ -28,9 +28,8 @@ public class TextCaret : MonoBehaviour
         // 0.4 and 0 otherwise, so the caret shows for half of each cycle.
         if (!(Mathf.PingPong(Time.time * 2f, 0.8f) <= 0.4f))
             a = 0.6f;
-        float s = a;
-        UnityEngine.Color val =((UnityEngine.UI.Graphic) ((UnityEngine.UI.Image) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.UI.Image)))).color;
-        val.a = s;
-        ((UnityEngine.UI.Graphic) ((UnityEngine.UI.Image) ((UnityEngine.Component) this).GetComponent(typeof (UnityEngine.UI.Image)))).color = val;
+        UnityEngine.Color color = this.GetComponent<UnityEngine.UI.Image>().color;
+        color.a = a;
+        this.GetComponent<UnityEngine.UI.Image>().color = color;
     }
 }

@@ -33,28 +33,25 @@ public class Thorns : MonoBehaviour
     {
         // The component is looked up on the root, not on the touching collider, so any child
         // collider of that root can trigger the kill.
-        if (((UnityEngine.Component) ((UnityEngine.Component) coll).transform.root).gameObject.layer == 8)
+        if (coll.transform.root.gameObject.layer == 8)
         {
-            bool b0 = Globals.gameOver;
             // This check makes a second contact after game over do nothing.
-            if (!b0)
+            if (!Globals.gameOver)
             {
-                this.ragdoll = ((Player) ((UnityEngine.Component) ((UnityEngine.Component) coll).gameObject.transform.root).GetComponent(typeof(Player))).KillFromThorns();
-                this.ChangeRotationLimits(((UnityEngine.Component) this.ragdoll).transform, false);
+                this.ragdoll = coll.gameObject.transform.root.GetComponent<Player>().KillFromThorns();
+                this.ChangeRotationLimits(this.ragdoll.transform, false);
             }
         }
     }
 
     public virtual void OnTriggerStay2D(Collider2D coll)
     {
-        bool b1 = ((UnityEngine.Component) ((UnityEngine.Component) coll).transform.root).gameObject.layer == 9;
-        if (b1)
+        if (coll.transform.root.gameObject.layer == 9)
         {
             // Drag is set only on a Rigidbody2D attached to the collider's own object, not on its
             // root.
-            bool b2 = (UnityEngine.Object) ((UnityEngine.Component) coll).GetComponent<Rigidbody2D>();
-            if (b2)
-                ((UnityEngine.Component) coll).GetComponent<Rigidbody2D>().drag = 9999999f;
+            if (coll.GetComponent<Rigidbody2D>())
+                coll.GetComponent<Rigidbody2D>().drag = 9999999f;
         }
     }
 
@@ -63,18 +60,17 @@ public class Thorns : MonoBehaviour
     /// each child, so a tree of depth d uses d stack frames. `root` itself is not changed.
     /// </summary>
     public virtual void ChangeMass(UnityEngine.Transform root, float mass) {
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) root);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(root);
         while (enumerator.MoveNext())
         {
-            UnityEngine.Transform GOchild = (UnityEngine.Transform)enumerator.Current;
-            bool b3 = (UnityEngine.Object) ((UnityEngine.Component) GOchild).GetComponent<Rigidbody2D>();
-            if (b3)
+            UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
+            if (child.GetComponent<Rigidbody2D>())
             {
-                ((UnityEngine.Component) GOchild).GetComponent<Rigidbody2D>().mass = mass;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) GOchild);
+                child.GetComponent<Rigidbody2D>().mass = mass;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
-            this.ChangeMass(GOchild, mass);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) GOchild);
+            this.ChangeMass(child, mass);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
         }
     }
 
@@ -83,18 +79,17 @@ public class Thorns : MonoBehaviour
     /// joints can rotate freely.
     /// </summary>
     public virtual void ChangeRotationLimits(UnityEngine.Transform root, bool state) {
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) root);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(root);
         while (enumerator.MoveNext())
         {
-            UnityEngine.Transform GOchild = (UnityEngine.Transform)enumerator.Current;
-            bool b4 = (UnityEngine.Object) (UnityEngine.HingeJoint2D) ((UnityEngine.Component) GOchild).GetComponent(typeof(HingeJoint2D));
-            if (b4)
+            UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
+            if (child.GetComponent<HingeJoint2D>())
             {
-                ((UnityEngine.HingeJoint2D) ((UnityEngine.Component) GOchild).GetComponent(typeof(HingeJoint2D))).useLimits = state;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) GOchild);
+                child.GetComponent<HingeJoint2D>().useLimits = state;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
-            this.ChangeRotationLimits(GOchild, state);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) GOchild);
+            this.ChangeRotationLimits(child, state);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
         }
     }
 }

@@ -36,43 +36,32 @@ public class UpdateCamera : MonoBehaviour
 
     public virtual void Update()
     {
-        bool b5 = !Globals.gameOver;
-        if (b5)
+        if (!Globals.gameOver)
         {
-            float yClampEdge = 0f;
-            bool b6 = !(this.player.GetComponent<Rigidbody2D>().velocity.y >= (float) 0);
-            if (b6)
-                yClampEdge = this.player.GetComponent<Rigidbody2D>().velocity.y;
+            float fallSpeed = 0f;
+            if (this.player.GetComponent<Rigidbody2D>().velocity.y < 0)
+                fallSpeed = this.player.GetComponent<Rigidbody2D>().velocity.y;
             // Each frame covers one tenth of the remaining gap. For a camera at y 0 and a player
             // at y 5, the camera moves to 0.5 and then to 0.95. The rate depends on frame rate,
             // not on time.
-            float y0 = this.transform.position.y + (this.player.transform.position.y - this.transform.position.y) / 10f;
-            Vector3 val3 = this.transform.position;
-            float y1;
-            val3.y = y1 = y0;
-            this.transform.position = val3;
+            Vector3 position = this.transform.position;
+            position.y = this.transform.position.y + (this.player.transform.position.y - this.transform.position.y) / 10f;
+            this.transform.position = position;
         }
         else
         {
             // Rate `deltaTime*4` closes about 4/60 of the gap per frame at 60 fps.
-            float y2 = Mathf.Lerp(this.transform.position.y, this.player.transform.position.y, Time.deltaTime * 4f);
-            Vector3 val4 = this.transform.position;
-            float y3;
-            val4.y = y3 = y2;
-            this.transform.position = val4;
-            float x0 = Mathf.Lerp(this.transform.position.x, this.player.transform.position.x + this.xOffset, Time.deltaTime * 4f);
-            Vector3 val5 = this.transform.position;
-            float x1;
-            val5.x = x1 = x0;
-            this.transform.position = val5;
+            Vector3 position = this.transform.position;
+            position.y = Mathf.Lerp(this.transform.position.y, this.player.transform.position.y, Time.deltaTime * 4f);
+            this.transform.position = position;
+            position = this.transform.position;
+            position.x = Mathf.Lerp(this.transform.position.x, this.player.transform.position.x + this.xOffset, Time.deltaTime * 4f);
+            this.transform.position = position;
         }
         // Applied after both branches, so neither can push the camera beyond these bounds.
-        float a = Mathf.Clamp(this.transform.position.y, -3f, 20f);
-        Vector3 val6 = this.transform.position;
-        float y4;
-        val6.y = y4 = a;
-        Vector3 val7;
-        this.transform.position = val7 = val6;
+        Vector3 clamped = this.transform.position;
+        clamped.y = Mathf.Clamp(this.transform.position.y, -3f, 20f);
+        this.transform.position = clamped;
     }
 
     /// <summary>

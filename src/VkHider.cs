@@ -19,7 +19,7 @@ public class VkHider : MonoBehaviour
     public virtual void Start()
     {
         if (Application.systemLanguage != SystemLanguage.Russian)
-            ((UnityEngine.Component) this).gameObject.SetActive(false);
+            this.gameObject.SetActive(false);
     }
 
     public virtual void Update()

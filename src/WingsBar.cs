@@ -46,43 +46,35 @@ public class WingsBar : MonoBehaviour
     {
         this.fill = Mathf.Clamp01(this.fill);
         // Fill 0 puts the right edge at -266, fill 0.5 at -133 and fill 1 at 0.
-        float x = Mathf.Lerp(-266f, 0f, this.fill);
-        Vector2 val = this.bar.offsetMax;
-        float x2;
-        val.x = x2 = x;
-        Vector2 val2;
-        this.bar.offsetMax = val2 = val;
-        bool b20 = this.fill >= this.fillThreshold;
+        Vector2 offsetMax = this.bar.offsetMax;
+        offsetMax.x = Mathf.Lerp(-266f, 0f, this.fill);
+        this.bar.offsetMax = offsetMax;
         // Strictly below the threshold the bar takes the dim color and loses its outline, but only
         // if the last applied state was above. A fill exactly equal to the threshold changes
         // neither state.
-        if (!b20)
+        if (this.fill < this.fillThreshold)
         {
-            bool b21 = this.fillMore;
-            if (b21)
+            if (this.fillMore)
             {
-                ((UnityEngine.UI.Graphic) this.barImg).color = (UnityEngine.Color32) new UnityEngine.Color32((byte) 122, (byte) 66, (byte) 66, (byte) 255);
+                this.barImg.color = new UnityEngine.Color32(122, 66, 66, 255);
                 this.fillMore = false;
                 this.fillLess = true;
-                ((UnityEngine.Behaviour) this.barOutline).enabled = false;
+                this.barOutline.enabled = false;
             }
         }
-        bool b22 = this.fill <= this.fillThreshold;
-        if (!b22)
+        if (this.fill > this.fillThreshold)
         {
-            bool b23 = this.fillLess;
-            if (b23)
+            if (this.fillLess)
             {
-                ((UnityEngine.UI.Graphic) this.barImg).color = (UnityEngine.Color32) new UnityEngine.Color32((byte) 255, (byte) 255, (byte) 255, (byte) 255);
+                this.barImg.color = new UnityEngine.Color32(255, 255, 255, 255);
                 this.fillMore = true;
                 this.fillLess = false;
-                ((UnityEngine.Behaviour) this.barOutline).enabled = true;
+                this.barOutline.enabled = true;
             }
         }
         // True on every frame in which the clamped fill is exactly 0, not only on the first.
         this.isEmptyOnce = false;
-        bool b24 = this.fill == (float) 0;
-        if (b24)
+        if (this.fill == 0)
             this.isEmptyOnce = true;
     }
 
@@ -91,7 +83,7 @@ public class WingsBar : MonoBehaviour
         this.fill = 0f;
         this.fillMore = false;
         this.fillLess = true;
-        ((UnityEngine.UI.Graphic) this.barImg).color = (UnityEngine.Color32) new UnityEngine.Color32((byte) 122, (byte) 66, (byte) 66, (byte) 255);
-        ((UnityEngine.Behaviour) this.barOutline).enabled = false;
+        this.barImg.color = new UnityEngine.Color32(122, 66, 66, 255);
+        this.barOutline.enabled = false;
     }
 }
