@@ -24,7 +24,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -38,7 +38,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -52,7 +52,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -66,7 +66,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -80,7 +80,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -94,7 +94,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -108,7 +108,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -122,7 +122,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -136,7 +136,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -150,7 +150,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -164,7 +164,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -178,7 +178,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}
@@ -192,7 +192,7 @@ public class BodyInfo {
 		public float deltaRotation;
 		public virtual void Set(Transform limb){
 			deltaPosition = (limb.position - position);
-			deltaRotation = ((float)(limb.eulerAngles.z - rotation));
+			deltaRotation = limb.eulerAngles.z - rotation;
 			position = limb.position;
 			rotation = limb.eulerAngles.z;
 		}

@@ -16,8 +16,8 @@ public class Feather : MonoBehaviour
 	
 	void Update () 
 	{
-	if (!Globals.gameOver) {float vel = -Globals.globalSpeed; Vector2 vel2; vel2 = GetComponent<Rigidbody2D>().velocity; vel2.x = vel; GetComponent<Rigidbody2D>().velocity = vel2;}
-	else {float vel3 = 0.0f; Vector2 vel4; vel4 = GetComponent<Rigidbody2D>().velocity; vel4.x = vel3; GetComponent<Rigidbody2D>().velocity = vel4;}
+	if (!Globals.gameOver) {Vector2 velocity = GetComponent<Rigidbody2D>().velocity; velocity.x = -Globals.globalSpeed; GetComponent<Rigidbody2D>().velocity = velocity;}
+	else {Vector2 velocity = GetComponent<Rigidbody2D>().velocity; velocity.x = 0.0f; GetComponent<Rigidbody2D>().velocity = velocity;}
 
 
 	if (transform.position.x < -20 + Globals.worldOffset && !GetComponent<AudioSource>().isPlaying) Destroy(gameObject);

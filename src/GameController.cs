@@ -1,9 +1,7 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Runtime = Boo.Lang.Runtime;
 
 [Serializable]
 public class GameController : MonoBehaviour
@@ -59,10 +57,10 @@ public class GameController : MonoBehaviour
 		if (state) {
 			AudioListener.volume = 0f;
 			menuDistanceText.text = Sys.NormalizeTextScore(Globals.score.ToString());
-			Globals.scoreHashPause = MD5.MD5Sum(Runtime.RuntimeServices.op_Addition(Globals.score.ToString(), "12WEF340ij23293@#90feD23f23f-AntiCheat"));
+			Globals.scoreHashPause = MD5.MD5Sum(Globals.score.ToString() + "12WEF340ij23293@#90feD23f23f-AntiCheat");
 		} else {
 			AudioListener.volume = Globals.sound;
-			if (!Globals.scoreHashPause.Equals(MD5.MD5Sum(Runtime.RuntimeServices.op_Addition(Globals.score.ToString(), "12WEF340ij23293@#90feD23f23f-AntiCheat")))) {
+			if (!Globals.scoreHashPause.Equals(MD5.MD5Sum(Globals.score.ToString() + "12WEF340ij23293@#90feD23f23f-AntiCheat"))) {
 				Globals.regHash2 = "wqdqwdq";
 				PlayerPrefs.SetString("SystemHash2", MD5.MD5Sum("f$h540923FGsckv230uj0f2eFKDTg$t43t4309i932#@R-RegSukaChiteryEbanye"));
 			}
@@ -71,7 +69,7 @@ public class GameController : MonoBehaviour
 	
 	public virtual void EndGameUI ()
 	{
-		if (!Globals.scoreHashPause.Equals(MD5.MD5Sum(Runtime.RuntimeServices.op_Addition(Globals.score.ToString(), "12WEF340ij23293@#90feD23f23f-AntiCheat")))) {
+		if (!Globals.scoreHashPause.Equals(MD5.MD5Sum(Globals.score.ToString() + "12WEF340ij23293@#90feD23f23f-AntiCheat"))) {
 			Globals.regHash2 = "wqdqwdq";
 			PlayerPrefs.SetString("SystemHash2", MD5.MD5Sum("f$h540923FGsckv230uj0f2eFKDTg$t43t4309i932#@R-RegSukaChiteryEbanye"));
 		}
@@ -141,7 +139,7 @@ public class GameController : MonoBehaviour
 				Globals.mainScreenScores.UpdateMainScreenScores();
 				Globals.menuScreen.SetActive(true);
 				Globals.gameMenu.MainScreenShow();
-				Globals.globalSpeed = 1.6f;
+				Globals.globalSpeed = Globals.menuSpeed;
 				Globals.gameOver = false;
 				Bat.DestroyAllBats();
 				Feather.DestroyAllFeathers();
@@ -186,7 +184,7 @@ public class GameController : MonoBehaviour
 		while (!flag) {
 			if (!isEndedFlag && Globals.water.isEnded) {
 				isEndedFlag = true;
-				print(Runtime.RuntimeServices.op_Addition("isEndedFlag  :  ", isEndedFlag));
+				print("isEndedFlag  :  " + isEndedFlag);
 				timer = Time.time;
 				Vector3 camPos = Camera.main.transform.position;
 				camPos.x = -20;
@@ -231,7 +229,7 @@ public class GameController : MonoBehaviour
 				Globals.mainScreenScores.UpdateMainScreenScores();
 				Globals.menuScreen.SetActive(true);
 				Globals.gameMenu.MainScreenShow();
-				Globals.globalSpeed = 1.6f;
+				Globals.globalSpeed = Globals.menuSpeed;
 				Globals.gameOver = false;
 				Bat.DestroyAllBats();
 				Feather.DestroyAllFeathers();
@@ -267,7 +265,7 @@ public class GameController : MonoBehaviour
 		((Rigidbody2D) Globals.player.GetComponent(typeof(Rigidbody2D))).isKinematic = false;
 		((Animator) Globals.player.GetComponent(typeof(Animator))).enabled = true;
 		((Animator) Globals.player.GetComponent(typeof(Animator))).SetBool("reset", true);
-		Globals.globalSpeed = 1.6f;
+		Globals.globalSpeed = Globals.menuSpeed;
 		Globals.distance = 0;
 		Globals.gameState = State.startAnim;
 		ScrollBackground smokeScroll = (ScrollBackground) Globals.smokePlane.GetComponent(typeof(ScrollBackground));
@@ -299,7 +297,7 @@ public class GameController : MonoBehaviour
 			}
 			if (val > 4f) {
 				Globals.water.BringCloser();
-				Globals.globalSpeed = Mathf.Lerp(1.6f, Globals.maxSpeed, (val - 4f) * 5f);
+				Globals.globalSpeed = Mathf.Lerp(Globals.menuSpeed, Globals.maxSpeed, (val - 4f) * 5f);
 				midScroll.forced = false;
 				smokeScroll.forced = false;
 			} else if (val < 2.8f) {

@@ -131,7 +131,7 @@ public class Globals : MonoBehaviour
         Globals.mainScreenScores.UpdateMainScreenScores();
         Globals.playerNameChange = Globals.playerName;
         Globals.backgroundMid = GameObject.Find("Main Camera/Environment/BackgroundMid");
-        Globals.worldOffset = -(20);
+        Globals.worldOffset = -20;
         Globals.globalSpeed = 1;
 
         Globals.gameMenu.ChangeSettingGfx(Sys.IntToBool(Globals.graphics));

@@ -15,11 +15,10 @@ public class PlateSegment : MonoBehaviour
     {
         if (!Globals.gameOver)
         {
-            float speed = -Globals.globalSpeed;
             Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
-            velocity.x = speed;
+            velocity.x = -Globals.globalSpeed;
             GetComponent<Rigidbody2D>().velocity = velocity;
-            if (base.transform.position.x + this.length < -(20))
+            if (base.transform.position.x + this.length < -20)
             {
                 UnityEngine.Object.Destroy(base.gameObject);
             }

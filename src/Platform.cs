@@ -54,12 +54,12 @@ public class Platform : MonoBehaviour
             GetComponent<Rigidbody2D>().velocity = velocity;
             if (this.cracked.fragment)
             {
-                if (this.limits.right < -(20) + Globals.worldOffset && !GetComponent<AudioSource>().isPlaying)
+                if (this.limits.right < -20 + Globals.worldOffset && !GetComponent<AudioSource>().isPlaying)
                 {
                     UnityEngine.Object.Destroy(base.gameObject);
                 }
             }
-            else if (this.limits.right < -(20) + Globals.worldOffset)
+            else if (this.limits.right < -20 + Globals.worldOffset)
             {
                 UnityEngine.Object.Destroy(base.gameObject);
             }

@@ -126,9 +126,9 @@ public class Player : MonoBehaviour
 		float smallRayDown = 0.3f;
 		float headRay = 0.4f;
 		
-		RaycastHit2D hitDown = Physics2D.Raycast((Vector2)(transform.position + new Vector3(1.12f, 0, 0)), -Vector2.up, smallRay, layerMask);
-		RaycastHit2D hitLeft = Physics2D.Raycast((Vector2)(transform.position + new Vector3(1.0f, -0.2f, 0)), Vector2.right, smallRayDown, layerMask);
-		RaycastHit2D hitHeadRay = Physics2D.Raycast((Vector2)(head.transform.position + new Vector3(0, 0, 0)), Vector2.right, headRay, layerMask);
+		RaycastHit2D hitDown = Physics2D.Raycast(transform.position + new Vector3(1.12f, 0, 0), -Vector2.up, smallRay, layerMask);
+		RaycastHit2D hitLeft = Physics2D.Raycast(transform.position + new Vector3(1.0f, -0.2f, 0), Vector2.right, smallRayDown, layerMask);
+		RaycastHit2D hitHeadRay = Physics2D.Raycast(head.transform.position, Vector2.right, headRay, layerMask);
 		
 		bool landingFlag = false; // falg of landing
 		bool fallFlag = false; // flag of fall
@@ -207,7 +207,7 @@ public class Player : MonoBehaviour
 			if (hitLeft.collider != null || hitHeadRay.collider != null)	
 				if (!zRaycast)
 				{
-					StartCoroutine(PlaySoundOnce(Globals.data.stoneImpact, (float)0.7));
+					StartCoroutine(PlaySoundOnce(Globals.data.stoneImpact, 0.7f));
 					Kill();
 				}
 			
@@ -215,7 +215,7 @@ public class Player : MonoBehaviour
 			// ─── DRAW RAY ─── for debug 
 			UnityEngine.Debug.DrawRay(transform.position + new Vector3(1.12f, 0, 0), -Vector3.up * smallRay, Color.green);
 			UnityEngine.Debug.DrawRay(transform.position + new Vector3(1.0f, -0.2f, 0), Vector3.right * smallRayDown, Color.red);
-			UnityEngine.Debug.DrawRay(head.transform.position + new Vector3(0, 0, 0), Vector3.right * headRay, Color.red);
+			UnityEngine.Debug.DrawRay(head.transform.position, Vector3.right * headRay, Color.red);
 	
 			// >>>>>>>>>>>>>>>>>>>>>> Animation switching <<<<<<<<<<<<<<<<<<<<<<<
 									
@@ -543,7 +543,7 @@ public class Player : MonoBehaviour
 		if (!Globals.gameOver )
 		{
 			GameObject bloodSplash = (GameObject) Instantiate(data.bloodSplash, spine.transform.position, Quaternion.identity);
-			Ragdoll ragdoll = (Ragdoll) SwitchOnRegdoll(bodyInfo);
+			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
 			bloodSplash.transform.parent = ragdoll.spine.transform;
 			bloodSplash.transform.localPosition = Vector3.zero;
 		
@@ -569,7 +569,7 @@ public class Player : MonoBehaviour
 			GameObject bloodSplash = (GameObject) Instantiate(data.bloodSplash, spine.transform.position, Quaternion.identity);
 			
 			// switch on Regdoll
-			Ragdoll ragdoll = (Ragdoll) SwitchOnRegdoll(bodyInfo);
+			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
 			bloodSplash.transform.parent = ragdoll.spine.transform;
 			bloodSplash.transform.localPosition = Vector3.zero;
 				
