@@ -45,8 +45,8 @@ public class GameMenu : MonoBehaviour {
 
         if(isKeyboard) {
             if(scoresPlayerNameLabel.GetComponent<RectTransform>().offsetMax.x > 315)
-                Keyboard.keyboradString = scoresPlayerNameLabel.text.Substring(0, scoresPlayerNameLabel.text.Length - 1);
-            Globals.playerNameChange = Keyboard.keyboradString;
+                Keyboard.keyboardString = scoresPlayerNameLabel.text.Substring(0, scoresPlayerNameLabel.text.Length - 1);
+            Globals.playerNameChange = Keyboard.keyboardString;
                 scoresPlayerNameLabel.text = Globals.playerNameChange;
         }
 
@@ -251,7 +251,7 @@ public class GameMenu : MonoBehaviour {
                 if(leaderboardState == 3) StartCoroutine(GetScoresData("alltime"));
         } else {
             ClearLeaderboard();
-            LeaderboardInfo(Lang.strConnectionFiled, 1);
+            LeaderboardInfo(Lang.strConnectionFailed, 1);
         }
     }
 
@@ -298,7 +298,7 @@ public class GameMenu : MonoBehaviour {
         keyboardPanel.GetComponent<Animator>().SetBool("show", true);
         keyboardPanel.GetComponent<Animator>().SetBool("hide", false);
 
-        Keyboard.keyboradString = Globals.playerName;
+        Keyboard.keyboardString = Globals.playerName;
 
         isKeyboard = true;
     }
@@ -363,7 +363,7 @@ public class GameMenu : MonoBehaviour {
         } else
         {
             ClearLeaderboard();
-            LeaderboardInfo(Lang.strConnectionFiled, 1);
+            LeaderboardInfo(Lang.strConnectionFailed, 1);
         }
     }
 
@@ -395,7 +395,7 @@ public class GameMenu : MonoBehaviour {
         yield return hs_get;
 
         if(!string.IsNullOrEmpty(hs_get.error)) {
-            LeaderboardInfo(Lang.strConnectionFiled, 1);
+            LeaderboardInfo(Lang.strConnectionFailed, 1);
             leaderboardState = 0;
         } else {
                          
@@ -431,7 +431,7 @@ public class GameMenu : MonoBehaviour {
                              LeaderboardInfo(string.Empty, 0);
 
                          } else {
-                            LeaderboardInfo(Lang.strConnectionFiled, 1);
+                            LeaderboardInfo(Lang.strConnectionFailed, 1);
                             leaderboardState = 0;
                          }
                      
@@ -493,7 +493,7 @@ public class GameMenu : MonoBehaviour {
         yield return hs_post;
 
         if (!string.IsNullOrEmpty(hs_post.error)) {
-              UploadConfirmMessage(Lang.strUploadFiled, 2);
+              UploadConfirmMessage(Lang.strUploadFailed, 2);
             } else {
                  
                          data = hs_post.text;
@@ -502,7 +502,7 @@ public class GameMenu : MonoBehaviour {
                             UploadConfirmMessage(Lang.strUploadComplete, 1);
                             SendScore();
                         } else {
-                            UploadConfirmMessage(Lang.strUploadFiled, 2);
+                            UploadConfirmMessage(Lang.strUploadFailed, 2);
                         }
                      
              }
@@ -575,7 +575,7 @@ public class GameMenu : MonoBehaviour {
 
      public virtual void ShowPostError () {
         UploadConfirmShow();
-        UploadConfirmMessage(Lang.strUploadFiled, 2);
+        UploadConfirmMessage(Lang.strUploadFailed, 2);
     }
 
     public virtual void OpenURL (string url) {

@@ -5,16 +5,16 @@ using System;
 public class Keyboard : MonoBehaviour
 {
     [NonSerialized]
-    public static string keyboradString = string.Empty;
+    public static string keyboardString = string.Empty;
 
     public virtual void PrintSymbol(string symbol)
     {
         if (symbol.Equals("backspace"))
         {
-            if (keyboradString.Length > 0)
-                keyboradString = keyboradString.Substring(0, keyboradString.Length - 1);
+            if (keyboardString.Length > 0)
+                keyboardString = keyboardString.Substring(0, keyboardString.Length - 1);
         }
         else
-            keyboradString = keyboradString + symbol;
+            keyboardString = keyboardString + symbol;
     }
 }

@@ -410,7 +410,7 @@ public class Player : MonoBehaviour
 			if (Input.GetKeyDown(KeyCode.R))
 			{
 				
-				SwitchOnRegdoll(bodyInfo);
+				SwitchOnRagdoll(bodyInfo);
 				StartCoroutine(Globals.controller.GameOver());
 			}
 
@@ -507,7 +507,7 @@ public class Player : MonoBehaviour
 	{
 		if (!Globals.gameOver )
 		{
-			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
+			Ragdoll ragdoll = SwitchOnRagdoll(bodyInfo);
 			StartCoroutine(Globals.controller.GameOver());
 		
 			GetComponent<AudioSource>().Stop();
@@ -524,7 +524,7 @@ public class Player : MonoBehaviour
 		if (!Globals.gameOver )
 		{
 
-			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
+			Ragdoll ragdoll = SwitchOnRagdoll(bodyInfo);
 			GetComponent<AudioSource>().Stop();
 		
 			StartCoroutine(Globals.controller.GameOver());
@@ -543,7 +543,7 @@ public class Player : MonoBehaviour
 		if (!Globals.gameOver )
 		{
 			GameObject bloodSplash = (GameObject) Instantiate(data.bloodSplash, spine.transform.position, Quaternion.identity);
-			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
+			Ragdoll ragdoll = SwitchOnRagdoll(bodyInfo);
 			bloodSplash.transform.parent = ragdoll.spine.transform;
 			bloodSplash.transform.localPosition = Vector3.zero;
 		
@@ -568,8 +568,8 @@ public class Player : MonoBehaviour
 			// CREATE BLOOD SPLASH
 			GameObject bloodSplash = (GameObject) Instantiate(data.bloodSplash, spine.transform.position, Quaternion.identity);
 			
-			// switch on Regdoll
-			Ragdoll ragdoll = SwitchOnRegdoll(bodyInfo);
+			// switch on Ragdoll
+			Ragdoll ragdoll = SwitchOnRagdoll(bodyInfo);
 			bloodSplash.transform.parent = ragdoll.spine.transform;
 			bloodSplash.transform.localPosition = Vector3.zero;
 				
@@ -599,9 +599,9 @@ public class Player : MonoBehaviour
 		return null;
 	}
 	
-	// ───────────────────── SWITCH ON REGDOLL  ────────────────────
+	// ───────────────────── SWITCH ON RAGDOLL  ────────────────────
 	
-	public virtual Ragdoll SwitchOnRegdoll(BodyInfo bodyInfo)
+	public virtual Ragdoll SwitchOnRagdoll(BodyInfo bodyInfo)
 	{
 		GameObject rObject = (GameObject) Instantiate(data.ragdoll , transform.position, Quaternion.identity);
 		

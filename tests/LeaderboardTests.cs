@@ -78,7 +78,7 @@ public class LeaderboardTests : IDisposable
 
         Globals.regHash2 = "changed";
         Launch.Click("Canvas/ScoresScreen/Today");
-        Assert.Equal(Lang.strConnectionFiled, Info);
+        Assert.Equal(Lang.strConnectionFailed, Info);
         Assert.DoesNotContain("Row0/", Engine.Look());
 
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + FreePort());
@@ -86,7 +86,7 @@ public class LeaderboardTests : IDisposable
         Launch.Click("Canvas/MainScreen/Scores");
         Launch.Click("Canvas/ScoresScreen/Month");
         Engine.Wait(0.1f);
-        Assert.Equal(Lang.strConnectionFiled, Info);
+        Assert.Equal(Lang.strConnectionFailed, Info);
     }
 
     [Fact]
@@ -154,7 +154,7 @@ public class LeaderboardTests : IDisposable
         Type("Z");
         Launch.Click("Canvas/NameConfirm/OK");
         Engine.Wait(0.5f);
-        Assert.True(Launch.Shows("Canvas/UploadConfirm/Window/Message: " + Lang.strUploadFiled));
+        Assert.True(Launch.Shows("Canvas/UploadConfirm/Window/Message: " + Lang.strUploadFailed));
         Assert.True(Launch.Shows("Canvas/ScoresScreen/Send: [button]"));
     }
 

@@ -22,14 +22,14 @@ public class MissingClassesTests
     [Fact]
     public void PrintSymbol_backspace_on_an_empty_name_leaves_it_empty()
     {
-        Keyboard.keyboradString = "";
+        Keyboard.keyboardString = "";
         var keyboard = new GameObject("Keyboard").AddComponent<Keyboard>();
         keyboard.PrintSymbol("backspace");
-        Assert.Equal("", Keyboard.keyboradString);
+        Assert.Equal("", Keyboard.keyboardString);
         keyboard.PrintSymbol("A");
         keyboard.PrintSymbol("B");
         keyboard.PrintSymbol("backspace");
-        Assert.Equal("A", Keyboard.keyboradString);
+        Assert.Equal("A", Keyboard.keyboardString);
     }
 
     [Fact]
