@@ -21,14 +21,14 @@ public class PlatformGenerator : MonoBehaviour {
 	public float skyFeatherTimer;
 	public int skyFeatherCounter;
 	public virtual void Start(){
-		skyPlatformHeight = (float)12;
+		skyPlatformHeight = 12;
 		solidPlatformInterval = UnityEngine.Random.Range(100, 300);
 		solidPlatformLength = float.PositiveInfinity;
 		solidPlatformFlag = true;
 	}
 	public virtual void Update(){
-		platformPos.x = (float)15;
-		platformPos.y = ((UnityEngine.Mathf.PerlinNoise((float)((float)(counter / 250f)), (float)((float)0)) * (float)6f) - (float)3f);
+		platformPos.x = 15;
+		platformPos.y = ((UnityEngine.Mathf.PerlinNoise(counter / 250f, 0) * 6f) - 3f);
 		if (UnityEngine.Input.GetKeyDown(KeyCode.P))solidPlatformFlag = true;
 		if ((Globals.distance > solidPlatformInterval))solidPlatformFlag = true;
 		if ((!Globals.gameOver)){
@@ -45,7 +45,7 @@ public class PlatformGenerator : MonoBehaviour {
 					float posX;
 					segment = UnityEngine.Object.Instantiate(Globals.data.plateSegment, Vector3.zero, Quaternion.identity);
 					segment.transform.parent = Globals.platformContainer.transform;
-					posX = (((Platform)platform.GetComponent(typeof(Platform))).limits.right + (float)7f);
+					posX = (((Platform)platform.GetComponent(typeof(Platform))).limits.right + 7f);
 					position = segment.transform.position;
 					position.x = posX;
 					segment.transform.position = position;
@@ -59,11 +59,11 @@ public class PlatformGenerator : MonoBehaviour {
 					border.transform.parent = platform.transform;
 					border.transform.localPosition = Vector3.zero;
 					CreateGrass(((Platform)platform.GetComponent(typeof(Platform))), ((Platform)platform.GetComponent(typeof(Platform))).type);
-				} else if (((oldPlateSegment.transform.position.x + (float)8) < ((float)18 + Globals.worldOffset))){
+				} else if (((oldPlateSegment.transform.position.x + 8) < (18 + Globals.worldOffset))){
 					float posX;
 					segment = UnityEngine.Object.Instantiate(Globals.data.plateSegment, Vector3.zero, Quaternion.identity);
 					segment.transform.parent = Globals.platformContainer.transform;
-					posX = (oldPlateSegment.transform.position.x + (float)8);
+					posX = (oldPlateSegment.transform.position.x + 8);
 					position = segment.transform.position;
 					position.x = posX;
 					segment.transform.position = position;
@@ -74,7 +74,7 @@ public class PlatformGenerator : MonoBehaviour {
 					oldPlateSegment = segment;
 					platform = segment;
 					CreateGrass(((Platform)platform.GetComponent(typeof(Platform))), ((Platform)platform.GetComponent(typeof(Platform))).type);
-					if ((((UnityEngine.Random.value > (float)0.7f) && ((Globals.distance + (float)8) < (startSolidPlatformPos + solidPlatformLength))) && (Globals.distance > nextObstaclePoint))){
+					if ((((UnityEngine.Random.value > 0.7f) && ((Globals.distance + 8) < (startSolidPlatformPos + solidPlatformLength))) && (Globals.distance > nextObstaclePoint))){
 						if ((Globals.gameState != State.menu) && (Globals.gameState != State.startAnim)){
 							GameObject obstacle;
 							obstacle = Globals.data.stone;
@@ -85,7 +85,7 @@ public class PlatformGenerator : MonoBehaviour {
 								}
 							}
 							CreateObstacle(((Platform)platform.GetComponent(typeof(Platform))), obstacle);
-							nextObstaclePoint = (int)(Globals.distance + (float)UnityEngine.Random.Range(20, 40));
+							nextObstaclePoint = (int)(Globals.distance + UnityEngine.Random.Range(20, 40));
 						}
 					}
 				}
@@ -94,14 +94,14 @@ public class PlatformGenerator : MonoBehaviour {
 					Vector3 scale;
 					border = UnityEngine.Object.Instantiate(Globals.data.plateSegmentBorderL[UnityEngine.Random.Range(0, 4)], Vector3.zero, Quaternion.identity);
 					border.transform.parent = platform.transform;
-					border.transform.localPosition = new Vector3((float)8, (float)0, (float)0);
+					border.transform.localPosition = new Vector3(8, 0, 0);
 					scale = border.transform.localScale;
-					scale.x = (float)-1;
+					scale.x = -1;
 					border.transform.localScale = scale;
 					solidPlatformFlag = false;
 					oldSolidPlatformFlag = false;
-					solidPlatformInterval = (Globals.distance + (float)UnityEngine.Random.Range(100, 300));
-					solidPlatformLength = (float)UnityEngine.Random.Range(100, 300);
+					solidPlatformInterval = (Globals.distance + UnityEngine.Random.Range(100, 300));
+					solidPlatformLength = UnityEngine.Random.Range(100, 300);
 					oldPlateSegment = null;
 				}
 			} else {
@@ -113,10 +113,10 @@ public class PlatformGenerator : MonoBehaviour {
 				if ((UnityEngine.Random.value > 0.85f) && Globals.distance > 1500){
 					prefab = Globals.data.platformCracked[UnityEngine.Random.Range(0, 4)];
 				}
-				if ((((Platform)platform.GetComponent(typeof(Platform))).limits.right < (float)14)){
+				if ((((Platform)platform.GetComponent(typeof(Platform))).limits.right < 14)){
 					float posX;
 					platform = UnityEngine.Object.Instantiate(prefab, platformPos, Quaternion.identity);
-					posX = (float)17 + ((UnityEngine.Random.Range((float)4f, (float)6.5f) * Globals.globalSpeed) / Globals.maxSpeed);
+					posX = 17 + ((UnityEngine.Random.Range(4f, 6.5f) * Globals.globalSpeed) / Globals.maxSpeed);
 					position = platform.transform.position;
 					position.x = posX;
 					platform.transform.position = position;
@@ -126,49 +126,49 @@ public class PlatformGenerator : MonoBehaviour {
 				counter++;
 			}
 			if ((UnityEngine.Time.time > featherTimer) && (Globals.gameState == State.game)){
-				posY = (platform.transform.position.y + UnityEngine.Random.Range((float)0.4f, (float)3.6f));
-				if (((((Platform)platform.GetComponent(typeof(Platform))).limits.right < (float)20) || (((Platform)platform.GetComponent(typeof(Platform))).limits.left > (float)20))){
+				posY = (platform.transform.position.y + UnityEngine.Random.Range(0.4f, 3.6f));
+				if (((((Platform)platform.GetComponent(typeof(Platform))).limits.right < 20) || (((Platform)platform.GetComponent(typeof(Platform))).limits.left > 20))){
 					if ((!solidPlatformFlag)){
-						posY = (platform.transform.position.y + (float)2.5f);
+						posY = (platform.transform.position.y + 2.5f);
 					}
 				}
-				CreateFeather(new Vector2((float)20, posY));
-				featherTimer = (UnityEngine.Time.time + UnityEngine.Random.Range((float)0.6f, (float)2.3f));
-				if ((featherTimer < (UnityEngine.Time.time + (float)0.7f))){
-					featherTimer = (UnityEngine.Time.time + (float)0.2f);
+				CreateFeather(new Vector2(20, posY));
+				featherTimer = (UnityEngine.Time.time + UnityEngine.Random.Range(0.6f, 2.3f));
+				if ((featherTimer < (UnityEngine.Time.time + 0.7f))){
+					featherTimer = (UnityEngine.Time.time + 0.2f);
 				}
-				featherCounter = (int)(featherCounter + 1);
+				featherCounter = featherCounter + 1;
 			}
 			skyCounter++;
-			if ((((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.right < (float)14)){
+			if ((((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.right < 14)){
 				float gap;
 				float posX;
-				skyPlatform = UnityEngine.Object.Instantiate(Globals.data.platformSky[UnityEngine.Random.Range(0, 4)], new Vector3((float)15, (float)0, (float)0), Quaternion.identity);
+				skyPlatform = UnityEngine.Object.Instantiate(Globals.data.platformSky[UnityEngine.Random.Range(0, 4)], new Vector3(15, 0, 0), Quaternion.identity);
 				gap = 0;
 				if (UnityEngine.Random.value > 0.92f){
 					gap = 10;
 				}
-				posX = ((float)18 + gap) + ((UnityEngine.Random.Range((float)4f, (float)6.5f) * Globals.globalSpeed) / Globals.maxSpeed);
+				posX = (18 + gap) + ((UnityEngine.Random.Range(4f, 6.5f) * Globals.globalSpeed) / Globals.maxSpeed);
 				position = skyPlatform.transform.position;
 				position.x = posX;
 				skyPlatform.transform.position = position;
-				posY = (skyPlatformHeight + ((UnityEngine.Mathf.PerlinNoise((float)((float)(skyCounter / 180f)), (float)((float)0)) * (float)6f) - (float)3f));
+				posY = (skyPlatformHeight + ((UnityEngine.Mathf.PerlinNoise(skyCounter / 180f, 0) * 6f) - 3f));
 				position = skyPlatform.transform.position;
 				position.y = posY;
 				skyPlatform.transform.position = position;
 				CreateGrass(((Platform)skyPlatform.GetComponent(typeof(Platform))), ((Platform)skyPlatform.GetComponent(typeof(Platform))).type);
 			}
 			if ((UnityEngine.Time.time > skyFeatherTimer) && (Globals.gameState == State.game)){
-				posY = (skyPlatform.transform.position.y + UnityEngine.Random.Range((float)0.4f, (float)3.6f));
-				if (((((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.right < (float)20) || (((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.left > (float)20))){
-					posY = (skyPlatform.transform.position.y + (float)2.5f);
+				posY = (skyPlatform.transform.position.y + UnityEngine.Random.Range(0.4f, 3.6f));
+				if (((((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.right < 20) || (((Platform)skyPlatform.GetComponent(typeof(Platform))).limits.left > 20))){
+					posY = (skyPlatform.transform.position.y + 2.5f);
 				}
-				CreateFeather(new Vector2((float)20, posY));
-				skyFeatherTimer = (UnityEngine.Time.time + UnityEngine.Random.Range((float)0.5f, (float)1.8f));
-				if ((skyFeatherTimer < (UnityEngine.Time.time + (float)0.6f))){
-					skyFeatherTimer = (UnityEngine.Time.time + (float)0.2f);
+				CreateFeather(new Vector2(20, posY));
+				skyFeatherTimer = (UnityEngine.Time.time + UnityEngine.Random.Range(0.5f, 1.8f));
+				if ((skyFeatherTimer < (UnityEngine.Time.time + 0.6f))){
+					skyFeatherTimer = (UnityEngine.Time.time + 0.2f);
 				}
-				skyFeatherCounter = (int)(skyFeatherCounter + 1);
+				skyFeatherCounter = skyFeatherCounter + 1;
 			}
 		}
 	}
@@ -188,19 +188,19 @@ public class PlatformGenerator : MonoBehaviour {
 		GameObject obj;
 		obj = UnityEngine.Object.Instantiate(obstacle, Vector3.zero, Quaternion.identity);
 		obj.transform.parent = platform.transform;
-		obj.transform.localPosition = new Vector3((platform.length / (float)2), (float)0, (float)0.5f);
+		obj.transform.localPosition = new Vector3((platform.length / 2), 0, 0.5f);
 	}
 	public virtual void CreateGrass(Platform platform, int type){
 		int count;
 		int grassBundleLength;
 		int previous;
 		GameObject side;
-		count = (int)8;
+		count = 8;
 		if (((type == 0) || (type == 3)) || (type == 4)){
-			count = (int)4;
+			count = 4;
 		}
 		grassBundleLength = Globals.data.grassBundle.Length;
-		previous = (int)0;
+		previous = 0;
 		for (int i = 0; i < count; i++){
 			GameObject line;
 			int lineType;
@@ -211,7 +211,7 @@ public class PlatformGenerator : MonoBehaviour {
 			}
 			line = UnityEngine.Object.Instantiate(Globals.data.grassLine[lineType], Vector3.zero, Quaternion.identity);
 			line.transform.parent = platform.transform;
-			line.transform.localPosition = new Vector3((float)((i * 2) + 1), (float)0, (float)0);
+			line.transform.localPosition = new Vector3((i * 2) + 1, 0, 0);
 			if ((lineType == 1)){
 				Vector3 scale;
 				scale = line.transform.localScale;
@@ -219,13 +219,13 @@ public class PlatformGenerator : MonoBehaviour {
 				line.transform.localScale = scale;
 			}
 			if ((type == 2)){
-				if ((line.transform.position.x - (float)1) > platform.cracked.fragment.position.x){
+				if ((line.transform.position.x - 1) > platform.cracked.fragment.position.x){
 					line.transform.parent = platform.cracked.fragment;
 				}
-				if (((line.transform.position.x - (float)1) < platform.cracked.fragment.position.x)){
-					if ((line.transform.position.x + (float)1) > platform.cracked.fragment.position.x){
+				if (((line.transform.position.x - 1) < platform.cracked.fragment.position.x)){
+					if ((line.transform.position.x + 1) > platform.cracked.fragment.position.x){
 						UnityEngine.Object.Destroy(line);
-						previous = (int)3;
+						previous = 3;
 					}
 				}
 			}
@@ -236,14 +236,14 @@ public class PlatformGenerator : MonoBehaviour {
 				GameObject bundle;
 				if ((type == 2)){
 					if ((((i * 2) + 2) > platform.cracked.fragment.localPosition.x) && (((i * 2) - 2) < platform.cracked.fragment.localPosition.x)){
-						previous = (int)3;
+						previous = 3;
 						grassBundleLength = Globals.data.grassBundle.Length - 1;
 					}
 				}
 				bundle = UnityEngine.Object.Instantiate(Globals.data.grassBundle[UnityEngine.Random.Range(0, grassBundleLength)], Vector3.zero, Quaternion.identity);
 				bundle.transform.parent = platform.transform;
-				bundle.transform.localPosition = new Vector3((float)((i * 2)), (float)0, (float)0);
-				previous = (int)lineType;
+				bundle.transform.localPosition = new Vector3(i * 2, 0, 0);
+				previous = lineType;
 				if ((type == 2)){
 					if ((bundle.transform.position.x > platform.cracked.fragment.position.x)){
 						bundle.transform.parent = platform.cracked.fragment;
@@ -255,17 +255,17 @@ public class PlatformGenerator : MonoBehaviour {
 				GameObject sideL;
 				sideL = UnityEngine.Object.Instantiate(side, Vector3.zero, Quaternion.identity);
 				sideL.transform.parent = platform.transform;
-				sideL.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-				size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-				sideL.transform.localScale = new Vector3(size, size, (float)1);
+				sideL.transform.localPosition = Vector3.zero;
+				size = UnityEngine.Random.Range(0.8f, 1.1f);
+				sideL.transform.localScale = new Vector3(size, size, 1);
 			}
 			if ((i == (count - 1))){
 				GameObject sideR;
 				sideR = UnityEngine.Object.Instantiate(side, Vector3.zero, Quaternion.identity);
 				sideR.transform.parent = platform.transform;
-				sideR.transform.localPosition = new Vector3(platform.length, (float)0, (float)0);
-				size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-				sideR.transform.localScale = new Vector3((size * (float)-1), size, (float)1);
+				sideR.transform.localPosition = new Vector3(platform.length, 0, 0);
+				size = UnityEngine.Random.Range(0.8f, 1.1f);
+				sideR.transform.localScale = new Vector3((size * -1), size, 1);
 				if ((type == 2)){
 					sideR.transform.parent = platform.cracked.fragment;
 				}
@@ -278,9 +278,9 @@ public class PlatformGenerator : MonoBehaviour {
 		int grassBundleLength;
 		bool open;
 		float size;
-		count = (int)8;
+		count = 8;
 		if ((((type == 0) || (type == 3)))){
-			count = (int)4;
+			count = 4;
 		}
 		hasLine = new bool[count];
 		grassBundleLength = Globals.data.grassBundle.Length;
@@ -290,16 +290,16 @@ public class PlatformGenerator : MonoBehaviour {
 			if ((k == 0)){
 				side = UnityEngine.Object.Instantiate(Globals.data.grassBundleSideL, Vector3.zero, Quaternion.identity);
 				side.transform.parent = platform.transform;
-				side.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-				size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-				side.transform.localScale = new Vector3(size, size, (float)1);
+				side.transform.localPosition = Vector3.zero;
+				size = UnityEngine.Random.Range(0.8f, 1.1f);
+				side.transform.localScale = new Vector3(size, size, 1);
 			}
 			if ((k == (count - 1))){
 				side = UnityEngine.Object.Instantiate(Globals.data.grassBundleSideL, Vector3.zero, Quaternion.identity);
 				side.transform.parent = platform.transform;
-				side.transform.localPosition = new Vector3(platform.length, (float)0, (float)0);
-				size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-				side.transform.localScale = new Vector3((size * (float)-1), size, (float)1);
+				side.transform.localPosition = new Vector3(platform.length, 0, 0);
+				size = UnityEngine.Random.Range(0.8f, 1.1f);
+				side.transform.localScale = new Vector3((size * -1), size, 1);
 				if ((type == 2)){
 					side.transform.parent = platform.cracked.fragment;
 				}
@@ -307,11 +307,11 @@ public class PlatformGenerator : MonoBehaviour {
 			if ((UnityEngine.Random.value > 0.45f)){
 				grass = UnityEngine.Object.Instantiate(Globals.data.grassLine[0], Vector3.zero, Quaternion.identity);
 				grass.transform.parent = platform.transform;
-				grass.transform.localPosition = new Vector3((float)((k * 2) + 1), (float)0, (float)0);
+				grass.transform.localPosition = new Vector3((k * 2) + 1, 0, 0);
 				hasLine[k] = true;
 				if ((type == 2)){
-					if (((grass.transform.position.x - (float)1) < platform.cracked.fragment.position.x)){
-						if ((grass.transform.position.x + (float)1) > platform.cracked.fragment.position.x){
+					if (((grass.transform.position.x - 1) < platform.cracked.fragment.position.x)){
+						if ((grass.transform.position.x + 1) > platform.cracked.fragment.position.x){
 							UnityEngine.Object.Destroy(grass);
 							hasLine[k] = false;
 						}
@@ -321,13 +321,13 @@ public class PlatformGenerator : MonoBehaviour {
 				Vector3 scale;
 				grass = UnityEngine.Object.Instantiate(Globals.data.grassLine[1], Vector3.zero, Quaternion.identity);
 				grass.transform.parent = platform.transform;
-				grass.transform.localPosition = new Vector3((float)((k * 2) + 1), (float)0, (float)0);
+				grass.transform.localPosition = new Vector3((k * 2) + 1, 0, 0);
 				scale = grass.transform.localScale;
 				scale.x = Sys.RandomSign();
 				grass.transform.localScale = scale;
 				if ((type == 2)){
-					if (((grass.transform.position.x - (float)1) < platform.cracked.fragment.position.x)){
-						if ((grass.transform.position.x + (float)1) > platform.cracked.fragment.position.x){
+					if (((grass.transform.position.x - 1) < platform.cracked.fragment.position.x)){
+						if ((grass.transform.position.x + 1) > platform.cracked.fragment.position.x){
 							UnityEngine.Object.Destroy(grass);
 						}
 					}
@@ -346,9 +346,9 @@ public class PlatformGenerator : MonoBehaviour {
 				if ((k0 != 0)){
 					bundle = UnityEngine.Object.Instantiate(Globals.data.grassBundle[UnityEngine.Random.Range(0, grassBundleLength)], Vector3.zero, Quaternion.identity);
 					bundle.transform.parent = platform.transform;
-					bundle.transform.localPosition = new Vector3((float)((k0 * 2)), (float)0, (float)0);
-					size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-					bundle.transform.localScale = new Vector3(size, size, (float)1);
+					bundle.transform.localPosition = new Vector3(k0 * 2, 0, 0);
+					size = UnityEngine.Random.Range(0.8f, 1.1f);
+					bundle.transform.localScale = new Vector3(size, size, 1);
 					if ((type == 2)){
 						if ((bundle.transform.position.x > platform.cracked.fragment.position.x)){
 							bundle.transform.parent = platform.cracked.fragment;
@@ -360,9 +360,9 @@ public class PlatformGenerator : MonoBehaviour {
 			if ((open && !hasLine[k0])){
 				bundle = UnityEngine.Object.Instantiate(Globals.data.grassBundle[UnityEngine.Random.Range(0, grassBundleLength)], Vector3.zero, Quaternion.identity);
 				bundle.transform.parent = platform.transform;
-				bundle.transform.localPosition = new Vector3((float)((k0 * 2)), (float)0, (float)0);
-				size = UnityEngine.Random.Range((float)0.8f, (float)1.1f);
-				bundle.transform.localScale = new Vector3(size, size, (float)1);
+				bundle.transform.localPosition = new Vector3(k0 * 2, 0, 0);
+				size = UnityEngine.Random.Range(0.8f, 1.1f);
+				bundle.transform.localScale = new Vector3(size, size, 1);
 				open = false;
 				if ((type == 2)){
 					if ((bundle.transform.position.x > platform.cracked.fragment.position.x)){
