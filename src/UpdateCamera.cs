@@ -45,22 +45,20 @@ public class UpdateCamera : MonoBehaviour
             // at y 5, the camera moves to 0.5 and then to 0.95. The rate depends on frame rate,
             // not on time.
             Vector3 position = this.transform.position;
-            position.y = this.transform.position.y + (this.player.transform.position.y - this.transform.position.y) / 10f;
+            position.y = position.y + (this.player.transform.position.y - position.y) / 10f;
             this.transform.position = position;
         }
         else
         {
             // Rate `deltaTime*4` closes about 4/60 of the gap per frame at 60 fps.
             Vector3 position = this.transform.position;
-            position.y = Mathf.Lerp(this.transform.position.y, this.player.transform.position.y, Time.deltaTime * 4f);
-            this.transform.position = position;
-            position = this.transform.position;
-            position.x = Mathf.Lerp(this.transform.position.x, this.player.transform.position.x + this.xOffset, Time.deltaTime * 4f);
+            position.y = Mathf.Lerp(position.y, this.player.transform.position.y, Time.deltaTime * 4f);
+            position.x = Mathf.Lerp(position.x, this.player.transform.position.x + this.xOffset, Time.deltaTime * 4f);
             this.transform.position = position;
         }
         // Applied after both branches, so neither can push the camera beyond these bounds.
         Vector3 clamped = this.transform.position;
-        clamped.y = Mathf.Clamp(this.transform.position.y, -3f, 20f);
+        clamped.y = Mathf.Clamp(clamped.y, -3f, 20f);
         this.transform.position = clamped;
     }
 

@@ -41,9 +41,8 @@ public class Water : MonoBehaviour
             Transform child = (Transform)enumerator.Current;
             // `Repeat` keeps the offset in [0, 1). For example, an offset of 0.05 minus 0.1
             // becomes 0.95, so the texture wraps without growing.
-            float offsetX = Mathf.Repeat(child.GetComponent<Renderer>().material.mainTextureOffset.x - this.scrollSpeed * Time.deltaTime, 1f);
             Vector2 offset = child.GetComponent<Renderer>().material.mainTextureOffset;
-            offset.x = offsetX;
+            offset.x = Mathf.Repeat(offset.x - this.scrollSpeed * Time.deltaTime, 1f);
             child.GetComponent<Renderer>().material.mainTextureOffset = offset;
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
         }
@@ -65,7 +64,7 @@ public class Water : MonoBehaviour
             // Each frame moves the water part of the way to x 16.5. `BringCloser` supplies the x 0
             // starting point.
             Vector3 position = this.transform.position;
-            position.x = Mathf.Lerp(this.transform.position.x, 16.5f, Time.deltaTime * 4f);
+            position.x = Mathf.Lerp(position.x, 16.5f, Time.deltaTime * 4f);
             this.transform.position = position;
             this.GetComponent<AudioSource>().volume = Mathf.Lerp(this.GetComponent<AudioSource>().volume, this.maxVolume, Time.deltaTime * 6f);
         }
